@@ -1,29 +1,6 @@
 using System;
 
 
-[System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-[System.ServiceModel.ServiceContractAttribute(Namespace="http://via-donau.org/wlm-service/", ConfigurationName="WLMService.WlmServiceInterface")]
-public interface WlmServiceInterface {
-    
-    [System.ServiceModel.OperationContractAttribute(Action="http://via-donau.org/wlm-service/WlmServiceInterface/wlmInfo", ReplyAction="http://via-donau.org/wlm-service/WlmServiceInterface/wlmInfoResponse")]
-    wlmInfoResponse wlmInfo(wlmInfoRequest request);
-    
-    [System.ServiceModel.OperationContractAttribute(Action="http://via-donau.org/wlm-service/WlmServiceInterface/wlmInfo", ReplyAction="http://via-donau.org/wlm-service/WlmServiceInterface/wlmInfoResponse")]
-    System.Threading.Tasks.Task<wlmInfoResponse> wlmInfoAsync(wlmInfoRequest request);
-    
-    [System.ServiceModel.OperationContractAttribute(Action="http://via-donau.org/wlm-service/WlmServiceInterface/wlmByPosition", ReplyAction="http://via-donau.org/wlm-service/WlmServiceInterface/wlmByPositionResponse")]
-    wlmByPositionResponse wlmByPosition(wlmByPositionRequest request);
-    
-    [System.ServiceModel.OperationContractAttribute(Action="http://via-donau.org/wlm-service/WlmServiceInterface/wlmByPosition", ReplyAction="http://via-donau.org/wlm-service/WlmServiceInterface/wlmByPositionResponse")]
-    System.Threading.Tasks.Task<wlmByPositionResponse> wlmByPositionAsync(wlmByPositionRequest request);
-    
-    [System.ServiceModel.OperationContractAttribute(Action="http://via-donau.org/wlm-service/WlmServiceInterface/wlmBySection", ReplyAction="http://via-donau.org/wlm-service/WlmServiceInterface/wlmBySectionResponse")]
-    wlmBySectionResponse wlmBySection(wlmBySectionRequest request);
-    
-    [System.ServiceModel.OperationContractAttribute(Action="http://via-donau.org/wlm-service/WlmServiceInterface/wlmBySection", ReplyAction="http://via-donau.org/wlm-service/WlmServiceInterface/wlmBySectionResponse")]
-    System.Threading.Tasks.Task<wlmBySectionResponse> wlmBySectionAsync(wlmBySectionRequest request);
-}
-
 [System.Diagnostics.DebuggerStepThroughAttribute()]
 [System.CodeDom.Compiler.GeneratedCodeAttribute("svcutil", "4.0.30319.33440")]
 [System.SerializableAttribute()]

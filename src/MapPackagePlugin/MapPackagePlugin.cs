@@ -24,7 +24,6 @@ using ESRI.ArcGIS.Client.Toolkit;
 using GisCore;
 using GisCore.Extensions.LinqExtension;
 using GisCore.Extensions.StringExtension;
-using GisCore.IO;
 using GisCore.PluginInterfaces;
 using GisCore.Utils;
 using GisCore.WPF;
@@ -35,7 +34,6 @@ using MapPackagePlugin.MenuItems.NTS;
 using MapPackagePlugin.MenuItems.SailingSigns;
 using MapPackagePlugin.Model;
 using MapPackagePlugin.Windows;
-using MapPackagePlugin.Windows.ViewModels;
 using NLog;
 using Telerik.Windows.Controls;
 using Point = System.Windows.Point;
@@ -803,10 +801,10 @@ namespace MapPackagePlugin
 						case wlcHeaderUnitsWlunits.cm:
 							// Dictionary.Add throws on a duplicate section key. The throw goes to
 							// the catch, which falls back to the cached or zero table.
-							allDepthCorrection.Add(t.Value, t.w*0.01);
+							allDepthCorrection.Add((double) t.Value, (double) t.w*0.01);
 							break;
 						case wlcHeaderUnitsWlunits.m:
-							allDepthCorrection.Add(t.Value, t.w);
+							allDepthCorrection.Add((double) t.Value, (double) t.w);
 							break;
 						case wlcHeaderUnitsWlunits.ft:
 							break;

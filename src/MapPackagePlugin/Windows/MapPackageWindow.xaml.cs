@@ -19,7 +19,7 @@ namespace MapPackagePlugin.Windows
     using GisCore.PluginInterfaces;
     using GisCore.Utils;
     using GisCore.WPF;
-    using MapPackagePlugin.Model;
+    using global::MapPackagePlugin.Model;
     using NLog;
     using Telerik.Windows.Controls;
     using Process = System.Diagnostics.Process;
