@@ -410,6 +410,11 @@ namespace MapPackagePlugin
 			}
 		}
 
+		public MapPackagePluginProperties Properties
+		{
+			get { return _properties; }
+		}
+
 		#endregion Props bindings
 
 		#region Methods
@@ -827,8 +832,11 @@ namespace MapPackagePlugin
 
 
 				AllDepthCorrection = new Dictionary<double, double>();
-				_properties.Key.Clear();
-				_properties.Value.Clear();
+				if (allDepthCorrection.Count > 0)
+				{
+					_properties.Key.Clear();
+					_properties.Value.Clear();
+				}
 				foreach (var corr in allDepthCorrection)
 				{
 					AllDepthCorrection.Add(corr.Key, corr.Value);
@@ -836,16 +844,11 @@ namespace MapPackagePlugin
 					_properties.Value.Add(corr.Value);
 				}
 
-				// An empty response has already cleared the stored lists on the lines above, so
-				// this loop runs zero times. The keys added into AllDepthCorrection before the
-				// clear remain empty as well.
+				// An empty response keeps the stored lists, and every cached pair is used.
 				if (allDepthCorrection.Count < 1)
 				{
 					for (int i = 0; i < _properties.Key.Count; i++)
 					{
-						// The dictionary is cleared on every pass, so only the last cached pair
-						// would survive.
-						AllDepthCorrection.Clear();
 						AllDepthCorrection.Add(_properties.Key[i], _properties.Value[i]);
 					}
 				}
@@ -1736,8 +1739,8 @@ namespace MapPackagePlugin
 
 		public void OnImportsSatisfiedNts()
 		{
-			// System.Timers.Timer raises Elapsed on a thread-pool thread, not the dispatcher. This
-			// refresh therefore calls the map graphics from that thread.
+			// System.Timers.Timer raises Elapsed on a thread-pool thread, not the dispatcher, so the
+			// handler hands the refresh to the dispatcher.
 			_tordalorTokenTimer = new Timer {Interval = TimeSpan.FromMinutes(_properties.TokenTimerInterval).TotalMilliseconds, AutoReset = true};
 			_tordalorTokenTimer.Elapsed += _tordalorTokenTimer_Elapsed;
 		}
@@ -1948,7 +1951,7 @@ namespace MapPackagePlugin
 		private void _tordalorTokenTimer_Elapsed(object sender, ElapsedEventArgs e)
 		{
 			Logger.Debug("started");
-			StartGetNtsMessages();
+			_dispatcher.BeginInvoke(new Action(StartGetNtsMessages));
 			Logger.Debug("ended");
 		}
 
@@ -2007,9 +2010,8 @@ namespace MapPackagePlugin
 					{
 						var ntsPolylinGraphic = graphic.Geometry as Polyline;
 						var ntsGraphic = new Graphic {Geometry = new Polyline()};
-						// One graphic gets all paths. It is added to the layer again on each path,
-						// and its attributes are added again each pass, which throws on the second
-						// path.
+						// One graphic gets all paths; its attributes and symbol are set, and it is
+						// added to the layer, once after them.
 						foreach (var path in ntsPolylinGraphic.Paths)
 						{
 							var newPath = new PointCollection();
@@ -2020,7 +2022,9 @@ namespace MapPackagePlugin
 							}
 
 							(ntsGraphic.Geometry as Polyline).Paths.Add(newPath);
+						}
 
+						{
 							var source = graphic.Attributes.ContainsKey("LOC_NM") ? graphic.Attributes["LOC_NM"] as string : null;
 							var content = graphic.Attributes.ContainsKey("contents") ? graphic.Attributes["contents"] as string : null;
 							var vStart = graphic.Attributes.ContainsKey("validity_start") ? (DateTime?) graphic.Attributes["validity_start"] : null;
