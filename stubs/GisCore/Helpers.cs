@@ -1,12 +1,15 @@
 // Stand-in for the host application's helpers (GisCore): property change, commands, a
-// dispatching collection, LINQ and string extensions and message boxes, as the plug-in calls them.
+// dispatching collection, LINQ and string extensions, message boxes and a number converter, as the
+// plug-in calls them.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.Globalization;
 using System.Linq.Expressions;
 using Expression = System.Linq.Expressions.Expression;
 using System.Windows;
+using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Threading;
 
@@ -70,6 +73,29 @@ namespace GisCore.WPF
         public static void ShowErrorMB(string text, string caption)
         {
             MessageBox.Show(text, caption, MessageBoxButton.OK, MessageBoxImage.Error);
+        }
+    }
+}
+
+namespace GisCore.Utils
+{
+    /// <summary>
+    /// Shows a number and takes back text that is a number of 0 or more; other text leaves the
+    /// bound value as it is.
+    /// </summary>
+    public class PositiveDoubleConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return System.Convert.ToString(value, culture);
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            double number;
+            if (double.TryParse(value as string, NumberStyles.Float, culture, out number) && number >= 0)
+                return number;
+            return Binding.DoNothing;
         }
     }
 }
