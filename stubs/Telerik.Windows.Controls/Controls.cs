@@ -32,10 +32,9 @@ namespace Telerik.Windows.Controls
                 Topmost = Topmost,
                 SizeToContent = SizeToContent.WidthAndHeight,
                 WindowStartupLocation = WindowStartupLocation.CenterOwner,
+                Owner = Application.Current != null ? Application.Current.MainWindow : null,
                 Content = this
             };
-            if (Application.Current != null && Application.Current.MainWindow != _window)
-                _window.Owner = Application.Current.MainWindow;
             _window.Closed += (sender, e) => ((Window) sender).Content = null;
             return _window.ShowDialog();
         }
