@@ -1690,9 +1690,9 @@ namespace MapPackagePlugin
 		private RelayCommand _closeInfoMapWindowCommand;
 		private RelayCommand _closeInfoMapWindowNtsCommand;
 		private ObservableCollection<DescriptionSign> _descriptionNts;
-		private const string SpstokenPath = "https://maps.example/arcgis/tokens/";
+		private static readonly string SpstokenPath = System.Configuration.ConfigurationManager.AppSettings["SpstokenPath"] ?? "https://maps.example/arcgis/tokens/";
 		private const string SpstokenRequestData = "request=getToken&username=<USERNAME>&password=<PASSWORD>&expiration=60";
-		private const string TordalorArcGisServerPath = "https://maps.example/arcgis/rest/services/notices/MapServer";
+		private static readonly string TordalorArcGisServerPath = System.Configuration.ConfigurationManager.AppSettings["TordalorArcGisServerPath"] ?? "https://maps.example/arcgis/rest/services/notices/MapServer";
 		private const int DefaultSpatialReference = 4326;
 		private ArcGISDynamicMapServiceLayer _arcGisServerLayer;
 		private Timer _tordalorTokenTimer;
