@@ -108,6 +108,9 @@ namespace MapPackagePlugin
 
 		protected override void Dispose(bool disposing)
 		{
+			_bgWorker.CancelAsync();
+			_tordalorTokenTimer.Stop();
+			if (_reloadCorrectionTimer != null) _reloadCorrectionTimer.Stop();
 		}
 
 		public override void OnImportsSatisfied()
@@ -162,11 +165,11 @@ namespace MapPackagePlugin
 
 			if (string.IsNullOrEmpty(Settings.Default.sourceS57))
 			{
-				Settings.Default.sourceS57 = Settings.Default.sourceS57;
+				Settings.Default.sourceS57 = (string) Settings.Default.Properties["sourceS57"].DefaultValue;
 			}
 
 			// Makes sure the S57 source path ends in a backslash so file names can be appended. An
-			// empty setting makes Substring throw.
+			// empty setting has been set back to its default above.
 			if (Settings.Default.sourceS57.Substring(Settings.Default.sourceS57.Length - 1) != "\\")
 			{
 				Settings.Default.sourceS57 += "\\";
@@ -522,7 +525,7 @@ namespace MapPackagePlugin
 					_localDynamicMapServiceLayer.SetLayerVisibility(IdBathymetryIsolineLayer, false);
 					_localDynamicMapServiceLayer.Refresh();
 				}
-			}, param => !_mapWindow.IsBusy);
+			}, param => !_mapWindow.IsBusy && _localDynamicMapServiceLayer != null);
 
 			Logger.Debug("Ended");
 		}
@@ -817,17 +820,20 @@ namespace MapPackagePlugin
 				}))));
 
 				// Reload is scheduled for the service's announced next-publication time. A time
-				// already in the past gives a negative interval, which the DispatcherTimer does
-				// not accept.
+				// already in the past would give a negative interval, which the DispatcherTimer
+				// does not accept, so no reload is scheduled for it.
 				if (response.wlm_file_list[0].header.nextSpecified)
 				{
 					var nextTime = response.wlm_file_list[0].header.next;
 					var ts = nextTime - DateTime.Now;
 					_properties.TimeCorrection = DateTime.Now;
 
-					_reloadCorrectionTimer = new DispatcherTimer {Interval = ts};
-					_reloadCorrectionTimer.Tick += _reloadCorrectionTimer_Tick;
-					_reloadCorrectionTimer.Start();
+					if (ts > TimeSpan.Zero)
+					{
+						_reloadCorrectionTimer = new DispatcherTimer {Interval = ts};
+						_reloadCorrectionTimer.Tick += _reloadCorrectionTimer_Tick;
+						_reloadCorrectionTimer.Start();
+					}
 				}
 
 
@@ -1534,10 +1540,12 @@ namespace MapPackagePlugin
 				DescriptionNts.Add(new DescriptionSign {Key = "Plavebí komora", Value = ""});
 
 				var nazev = lst.FirstOrDefault(n => n.Key == "Název: ");
-				// If no name row was added, nazev is null and reading its Key throws.
+				// If no name row was added, nazev is null and the heading is followed by the
+				// other rows alone.
 				lst.Remove(nazev);
 
-				DescriptionNts.Add(new DescriptionSign {Key = nazev.Key, Value = nazev.Value});
+				if (nazev != null)
+					DescriptionNts.Add(new DescriptionSign {Key = nazev.Key, Value = nazev.Value});
 
 				foreach (var desc in lst)
 				{
@@ -1807,11 +1815,13 @@ namespace MapPackagePlugin
 				{
 					requestStream.Write(requestData, 0, requestData.Length);
 				}
-				var response = request.GetResponse();
-				var dataStream = response.GetResponseStream();
-				var reader = new StreamReader(dataStream);
-				Logger.Debug("ended");
-				return reader.ReadToEnd();
+				using (var response = request.GetResponse())
+				{
+					var dataStream = response.GetResponseStream();
+					var reader = new StreamReader(dataStream);
+					Logger.Debug("ended");
+					return reader.ReadToEnd();
+				}
 			}
 
 			catch (Exception e)
@@ -1971,12 +1981,12 @@ namespace MapPackagePlugin
 					//Point Layers
 					if (e.FeatureSet.GeometryType == GeometryType.Point)
 					{
-						// Point features that already use WKID 4326 are skipped, not added. Only
-						// others are converted and shown.
-						if (((MapPoint) graphic.Geometry).SpatialReference.WKID != DefaultSpatialReference)
+						// Point features that already use WKID 4326 are shown as they are. Others
+						// are converted from S-JTSK.
+						if (graphic.Geometry is MapPoint)
 						{
 							var point = graphic.Geometry as MapPoint;
-							var korPoint = CoordinateConverter.JtskToWGSConvert(new[] {point.X, point.Y});
+							var korPoint = point.SpatialReference.WKID == DefaultSpatialReference ? new[] {point.X, point.Y} : CoordinateConverter.JtskToWGSConvert(new[] {point.X, point.Y});
 							var ntsGraphic = new Graphic
 							{
 								Geometry = new MapPoint(korPoint[0], korPoint[1]),

@@ -31,22 +31,22 @@ namespace MapPackagePlugin.Windows
         /// <summary>
         /// Proměnná pro pracovní vlákna.
         /// </summary>
-        private readonly BackgroundWorker _workerAddFiles;
+        private BackgroundWorker _workerAddFiles;
 
         /// <summary>
         /// Proměnná pro pracovní vlákna.
         /// </summary>
-        private readonly BackgroundWorker _workerRemoveFiles;
+        private BackgroundWorker _workerRemoveFiles;
 
         /// <summary>
         /// Proměnná pro pracovní vlákna.
         /// </summary>
-        private readonly BackgroundWorker _workerConvert;
+        private BackgroundWorker _workerConvert;
 
         /// <summary>
         /// Proměnná pro pracovní vlákna.
         /// </summary>
-        private readonly BackgroundWorker _workerLoaded;
+        private BackgroundWorker _workerLoaded;
 
         /// <summary>
         /// Data grid
@@ -99,9 +99,9 @@ namespace MapPackagePlugin.Windows
         /// </summary>
         public DispatchingObservableCollection<MapPackageFile> HandledFiles
         {
-            // The getter is private; the grid reaches the collection through the binding, and the
-            // setter notifies so a new collection replaces the displayed one.
-            private get { return this._handledFiles; }
+            // The grid reaches the collection through the binding, and the setter notifies so a
+            // new collection replaces the displayed one.
+            get { return this._handledFiles; }
             set
             {
                 this._handledFiles = value;
@@ -223,14 +223,14 @@ namespace MapPackagePlugin.Windows
             // once the window sets its DataContext.
             InitializeComponent();
 
-            this.DataContext = this;
-
             // The backing field is set directly, so no change notification is raised before the
             // bindings exist.
             this._handledFiles = new DispatchingObservableCollection<MapPackageFile>();
 
-            // Each worker is reused for every run, so handlers added with += pile up; a second run
-            // executes every handler added so far.
+            this.DataContext = this;
+
+            // Each run replaces its worker with a new one, so the handlers it adds with += run
+            // once.
             this._workerAddFiles = new BackgroundWorker();
             this._workerRemoveFiles = new BackgroundWorker();
             this._workerConvert = new BackgroundWorker();
@@ -247,6 +247,7 @@ namespace MapPackagePlugin.Windows
         private void RemoveFilesNotFound()
         {
             // Vytvoření vlákna.
+            this._workerRemoveFiles = new BackgroundWorker();
             this._workerRemoveFiles.DoWork += (o, ea) => this.Dispatcher.BeginInvoke(new Action(() =>
             {
                 Logger.Debug("Started RemoveFilesNotFound");
@@ -305,6 +306,7 @@ namespace MapPackagePlugin.Windows
             {
                 // The dialog is read from inside the worker, so it must not be reused until this
                 // run finishes.
+                this._workerAddFiles = new BackgroundWorker();
                 this._workerAddFiles.DoWork += (o, ea) =>
                 {
                     // Načteme names a safeName
@@ -342,6 +344,12 @@ namespace MapPackagePlugin.Windows
                 {
                     //// Vypnutí IndicatoruZaneprazdneni.
                     this.IsBusyIndicator.IsBusy = false;
+
+                    if (ea.Error != null)
+                    {
+                        Logger.Error(ea.Error.Message);
+                        MessageBoxHelper.ShowErrorMB("Přidání map neproběhlo úspěšně.", "Přidání map");
+                    }
                 };
 
                 // Zapnutí IndicatoruZaneprazdneni.
@@ -434,6 +442,7 @@ namespace MapPackagePlugin.Windows
             // checkboxes.
             this._isUseButton = false;
             this._bool = false;
+            this._workerConvert = new BackgroundWorker();
             this._workerConvert.DoWork += (o, ea) =>
             {
                 Logger.Debug("Started ConvertS75ToShp");
@@ -485,6 +494,7 @@ namespace MapPackagePlugin.Windows
                 Process process = Process.Start(start); // spuštění daného programu dle zadaných parametrů
                 // Blocks the worker thread until the batch exits; its exit code is not checked.
                 process.WaitForExit(); //čekání na dokonční daného programu
+                process.Dispose();
 
 
                 // Set after the batch finishes so the completion handler closes the window only
@@ -502,6 +512,12 @@ namespace MapPackagePlugin.Windows
             {
                 //// Vypnutí IndicatoruZaneprazdneni.
                 this.IsBusyIndicator.IsBusy = false;
+
+                if (ea.Error != null)
+                {
+                    Logger.Fatal(ea.Error.Message, ea.Error.StackTrace);
+                    MessageBoxHelper.ShowErrorMB("Konverze neproběhla uspěšně.", "Konverze dat");
+                }
 
                 // _bool is written on the worker and read here after completion; closing happens
                 // only on success.
@@ -548,6 +564,7 @@ namespace MapPackagePlugin.Windows
             Process process = Process.Start(start); // spuštění daného programu dle zadaných parametrů
             // Blocks until the index tool exits; no exit code is read.
             process.WaitForExit(); //čekání na dokonční daného programu
+            process.Dispose();
 
 
             Logger.Debug("Ended CreateIndexShp");
@@ -568,9 +585,7 @@ namespace MapPackagePlugin.Windows
 
             try
             {
-                // Update mode opens the archive for writing as well as reading, so a read-only zip
-                // fails to open and the error is only logged.
-                using (ZipArchive archive = ZipFile.Open(pathToZip, ZipArchiveMode.Update))
+                using (ZipArchive archive = ZipFile.Open(pathToZip, ZipArchiveMode.Read))
                 {
                     // Rozballedovat do složky source.
                     archive.ExtractToDirectory(unzipPath);
@@ -701,7 +716,7 @@ namespace MapPackagePlugin.Windows
 
             try
             {
-                using (ZipArchive archive = ZipFile.Open(pathToZip, ZipArchiveMode.Update))
+                using (ZipArchive archive = ZipFile.Open(pathToZip, ZipArchiveMode.Read))
                 {
                     // Rozballedovat do složky source.
                     archive.ExtractToDirectory(unzipPath);
@@ -724,7 +739,7 @@ namespace MapPackagePlugin.Windows
 
             try
             {
-                using (ZipArchive archive = ZipFile.Open(ZipPathS57ToFgdb, ZipArchiveMode.Update))
+                using (ZipArchive archive = ZipFile.Open(ZipPathS57ToFgdb, ZipArchiveMode.Read))
                 {
                     // Rozballedovat do složky source.
                     archive.ExtractToDirectory(ExtractPath);
@@ -751,7 +766,7 @@ namespace MapPackagePlugin.Windows
 
             try
             {
-                using (ZipArchive archive = ZipFile.Open(pathToZip, ZipArchiveMode.Update))
+                using (ZipArchive archive = ZipFile.Open(pathToZip, ZipArchiveMode.Read))
                 {
                     // Rozballedovat do složky source.
                     archive.ExtractToDirectory(unzipPath);
@@ -760,6 +775,7 @@ namespace MapPackagePlugin.Windows
             catch (Exception ex)
             {
                 Logger.Error(ex.Message);
+                Directory.CreateDirectory(unzipPath);
             }
 
             Logger.Debug("Ended UnzipDefaultS57");
@@ -842,6 +858,7 @@ namespace MapPackagePlugin.Windows
         private void MapPackageWindow_Loaded(object sender, RoutedEventArgs e)
         {
             // Vytvoření vlákna.
+            this._workerLoaded = new BackgroundWorker();
             this._workerLoaded.DoWork += (o, ea) =>
             {
                 // Loading runs in the background: the folder is scanned, missing files are pruned,
