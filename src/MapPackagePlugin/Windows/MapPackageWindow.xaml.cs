@@ -86,7 +86,7 @@ namespace MapPackagePlugin.Windows
         /// <summary>
         /// Proměnná pro ukončení vlákna před dokončením konverze.
         /// </summary>
-        private bool _bool;
+        private bool _isConversionDone;
         //proměnná kterou je nvstaveno chování okna ( jestli jsou datagridy zaškrtnoty  a tlačítka povolena)
         //důležité pro efektivní funkci plugiunu a bezpečnost operací s plugiunem
 
@@ -134,7 +134,7 @@ namespace MapPackagePlugin.Windows
                           // Conversion runs only after the user confirms, and the command stays
                           // disabled while the map reports busy.
                           if (MessageBoxHelper.ShowQuestionMB("Provedení změn může trvat několik minut.\nOpravdu provést změny?", "Konverze map")) 
-                             this.ConvertS75ToShp();
+                             this.ConvertS57ToShp();
                       },
                       (param) => !this._mapWindow.IsBusy));
             }
@@ -388,10 +388,10 @@ namespace MapPackagePlugin.Windows
                 };
 
                 // Ověříme jestli už exituje v kolekci
-                var file1 = this.HandledFiles.FirstOrDefault(f => f.Name == newFile.Name);
+                var existingFile = this.HandledFiles.FirstOrDefault(f => f.Name == newFile.Name);
 
                 // Neexistují , přidáme do kolekce
-                if (file1 == null)
+                if (existingFile == null)
                 {
                     this.HandledFiles.Add(newFile);
                 }
@@ -428,7 +428,7 @@ namespace MapPackagePlugin.Windows
         /// <summary>
         /// Convert files S57 --> Gdb
         /// </summary>
-        public void ConvertS75ToShp()
+        public void ConvertS57ToShp()
         {
             // The local server is stopped before conversion, presumably to release files it holds;
             // it is not restarted here.
@@ -441,14 +441,14 @@ namespace MapPackagePlugin.Windows
             // The field is written directly, so the disabled state is not pushed to the bound
             // checkboxes.
             this._isUseButton = false;
-            this._bool = false;
+            this._isConversionDone = false;
             this._workerConvert = new BackgroundWorker();
             this._workerConvert.DoWork += (o, ea) =>
             {
-                Logger.Debug("Started ConvertS75ToShp");
+                Logger.Debug("Started ConvertS57ToShp");
 
-                // If clearing the old output fails, the run stops; _bool stays false, so the
-                // window remains open.
+                // If clearing the old output fails, the run stops; _isConversionDone stays false,
+                // so the window remains open.
                 try
                 {
                     //odstranit stare i_S57 soubory
@@ -470,7 +470,7 @@ namespace MapPackagePlugin.Windows
                 // Batch file Shp skriptu je neexistuje , rozbalí se
                 if (!Directory.Exists(@"s57toshp\s57toshp\shp_template\"))
                 {
-                    this.UnzipS75toShp();
+                    this.UnzipS57toShp();
                 }
 
                 //ukální zkopírování ( orezačný zoznam)
@@ -499,12 +499,12 @@ namespace MapPackagePlugin.Windows
 
                 // Set after the batch finishes so the completion handler closes the window only
                 // after a full run.
-                this._bool = true; //k spravnému ukončení pracovnáho vlákna , v případě zavření pluginu
+                this._isConversionDone = true; //k spravnému ukončení pracovnáho vlákna , v případě zavření pluginu
                 this._isUseButton = true;
                 // rozbalíme nyní vytvořený MapPackage
                 this.UnzipMapPackage();
 
-                Logger.Debug("Ended ConvertS75ToShp");
+                Logger.Debug("Ended ConvertS57ToShp");
             };
 
             // Ukončení vlákna.
@@ -519,9 +519,9 @@ namespace MapPackagePlugin.Windows
                     MessageBoxHelper.ShowErrorMB("Konverze neproběhla uspěšně.", "Konverze dat");
                 }
 
-                // _bool is written on the worker and read here after completion; closing happens
-                // only on success.
-                if (_bool)
+                // _isConversionDone is written on the worker and read here after completion;
+                // closing happens only on success.
+                if (_isConversionDone)
                 {
                     this.Close();
                 }
@@ -731,11 +731,11 @@ namespace MapPackagePlugin.Windows
         }
 
         /// <summary>
-        /// UnzipS75toShp
+        /// UnzipS57toShp
         /// </summary>
-        private void UnzipS75toShp()
+        private void UnzipS57toShp()
         {
-            Logger.Debug("Started UnzipS75toShp");
+            Logger.Debug("Started UnzipS57toShp");
 
             try
             {
@@ -750,7 +750,7 @@ namespace MapPackagePlugin.Windows
                 Logger.Error(ex.Message);
             }
 
-            Logger.Debug("Ended UnzipS75toShp");
+            Logger.Debug("Ended UnzipS57toShp");
         }
 
 
@@ -794,10 +794,10 @@ namespace MapPackagePlugin.Windows
                 Directory.CreateDirectory(DestinationGdb);
 
                 // Vytvoření objektu DirectoryInfo pro zdrojový adresář
-                var diout = new DirectoryInfo(PathTemplateGdb);
+                var templateDirectory = new DirectoryInfo(PathTemplateGdb);
 
                 // Iterace přes soubory ve zdrojovém adresáři
-                foreach (FileInfo fileInfo in diout.GetFiles())
+                foreach (FileInfo fileInfo in templateDirectory.GetFiles())
                 {
                     //Kopírování souboru ze zdrojového do cílového umístění
                     fileInfo.CopyTo(DestinationGdb + fileInfo.Name);
@@ -883,11 +883,11 @@ namespace MapPackagePlugin.Windows
                     {
                         // Matching is by exact name, so an input file with no entry in the library
                         // is ignored.
-                        var file1 = this.HandledFiles.FirstOrDefault(f => f.Name == file.Name);
+                        var listedFile = this.HandledFiles.FirstOrDefault(f => f.Name == file.Name);
 
-                        if (file1 != null)
+                        if (listedFile != null)
                         {
-                            file1.IsAdd = true; // Ano, existuje.
+                            listedFile.IsAdd = true; // Ano, existuje.
                         }
                     }
                 }
