@@ -243,14 +243,12 @@ namespace MapPackagePlugin
 		{
 			Logger.Debug("Started - zoom to map layer");
 
-			var maxCorner = new[] {layer.FullExtent.Extent.XMax, layer.FullExtent.Extent.YMax};
-			var minCorner = new[] {layer.FullExtent.Extent.XMin, layer.FullExtent.Extent.YMin};
 			var extent = new Envelope
 			{
-				XMax = maxCorner[0],
-				YMax = maxCorner[1],
-				XMin = minCorner[0],
-				YMin = minCorner[1]
+				XMax = layer.FullExtent.Extent.XMax,
+				YMax = layer.FullExtent.Extent.YMax,
+				XMin = layer.FullExtent.Extent.XMin,
+				YMin = layer.FullExtent.Extent.YMin
 			};
 
 			_mapWindow.ZoomTo(extent.Expand(1.2));
@@ -678,11 +676,10 @@ namespace MapPackagePlugin
 
 		private void UpdateBathymetry()
 		{
-			var olderDepth = _properties.DepthDive;
-			olderDepth = olderDepth + _properties.DepthMargin;
+			var requiredDepth = _properties.DepthDive + _properties.DepthMargin;
 			// The en-GB culture forces a dot as the decimal separator in the SQL-like definition,
 			// whatever the machine's locale.
-			string query = string.Format("wtwdis is NULL AND DRVAL1 > {0}", olderDepth.ToString(CultureInfo.CreateSpecificCulture("en-GB")));
+			string query = string.Format("wtwdis is NULL AND DRVAL1 > {0}", requiredDepth.ToString(CultureInfo.CreateSpecificCulture("en-GB")));
 
 
 			DefinitionCollection = new ObservableCollection<LayerDefinition>();
@@ -694,11 +691,16 @@ namespace MapPackagePlugin
 
 		private string CreateQuery(int idLayer, List<double?> sections)
 		{
+			// Correction intervals are inclusive-exclusive pairs of consecutive keys. With keys
+			// 767.55, 767.45, 767.35 in that order, the clause for 767.45 is "wtwdis > 767.45 AND
+			// wtwdis < 767.55". On the first pass oldKey is still the default pair, so its upper
+			// bound is 0. The 0.1 widening keeps the edge sections of the visible extent inside
+			// the range.
 			var oldKey = new KeyValuePair<double, double>();
 
-			var secondarySection = sections.OrderBy(s => s.Value).ToList();
-			var firstSectionsEndInterval = secondarySection.FirstOrDefault();
-			var lastSectionEndInterval = secondarySection.LastOrDefault();
+			var sortedSections = sections.OrderBy(s => s.Value).ToList();
+			var firstSectionsEndInterval = sortedSections.FirstOrDefault();
+			var lastSectionEndInterval = sortedSections.LastOrDefault();
 
 			var allSections = AllDepthCorrection.Where(t => t.Key > (firstSectionsEndInterval - 0.1)
 															&& t.Key < (lastSectionEndInterval + 0.1)).ToList();
@@ -712,17 +714,17 @@ namespace MapPackagePlugin
 
 			foreach (var section in allSections)
 			{
-				var olderDepth = _properties.DepthDive;
+				var requiredDepth = _properties.DepthDive;
 				// Required depth is the draught minus the water-level correction for the section.
 				// A 2.0 m draught with a +0.3 m correction only shades areas whose DRVAL1 exceeds
 				// 1.7 m.
-				olderDepth = olderDepth - section.Value;
+				requiredDepth = requiredDepth - section.Value;
 
 				// Only the 70m layer adds the safety margin, so the two layers give different
 				// thresholds and the shading has two levels.
 				if (idLayer == IdBathymetryLayer3)
 				{
-					olderDepth = olderDepth + _properties.DepthMargin;
+					requiredDepth = requiredDepth + _properties.DepthMargin;
 				}
 
 				// The last section gets no trailing " OR ". If it is not dropped, the definition
@@ -732,14 +734,14 @@ namespace MapPackagePlugin
 					builder += string.Format("wtwdis > {0} AND wtwdis < {1} AND DRVAL1 > {2}",
 						section.Key.ToString(CultureInfo.CreateSpecificCulture("en-GB")),
 						oldKey.Key.ToString(CultureInfo.CreateSpecificCulture("en-GB")),
-						olderDepth.ToString(CultureInfo.CreateSpecificCulture("en-GB")));
+						requiredDepth.ToString(CultureInfo.CreateSpecificCulture("en-GB")));
 					continue;
 				}
 
 				builder += string.Format("wtwdis > {0} AND wtwdis < {1} AND DRVAL1 > {2} OR ",
 					section.Key.ToString(CultureInfo.CreateSpecificCulture("en-GB")),
 					oldKey.Key.ToString(CultureInfo.CreateSpecificCulture("en-GB")),
-					olderDepth.ToString(CultureInfo.CreateSpecificCulture("en-GB")));
+					requiredDepth.ToString(CultureInfo.CreateSpecificCulture("en-GB")));
 
 				// oldKey only moves forward on the non-last iterations. The last section therefore
 				// uses the key before it as its upper bound.
@@ -751,18 +753,14 @@ namespace MapPackagePlugin
 
 		private string CreateQueryUnmeasured(int idLayer)
 		{
-			string builder = "";
-
-			var olderDepth = _properties.DepthDive;
+			var requiredDepth = _properties.DepthDive;
 			if (idLayer == IdBathymetryLayer3)
 			{
-				olderDepth = olderDepth + _properties.DepthMargin;
+				requiredDepth = requiredDepth + _properties.DepthMargin;
 			}
 
-			builder = string.Format("wtwdis = 0 AND DRVAL1 > {0}",
-				olderDepth.ToString(CultureInfo.CreateSpecificCulture("en-GB")));
-
-			return builder;
+			return string.Format("wtwdis = 0 AND DRVAL1 > {0}",
+				requiredDepth.ToString(CultureInfo.CreateSpecificCulture("en-GB")));
 		}
 
 		private void AddDefinition(string query, int idLayer)
@@ -876,12 +874,12 @@ namespace MapPackagePlugin
 					// zero-correction table from 767.55 down to 726.65 in 0.1 steps. The values
 					// are rounded to 2 decimals so that repeated subtraction drift does not create
 					// keys such as 767.4499999.
-					var dp = 767.55d;
+					var section = 767.55d;
 
-					while (dp > 726.55)
+					while (section > 726.55)
 					{
-						AllDepthCorrection.Add(Math.Round(dp, 2), 0);
-						dp -= 0.1;
+						AllDepthCorrection.Add(Math.Round(section, 2), 0);
+						section -= 0.1;
 					}
 				}
 
@@ -928,12 +926,12 @@ namespace MapPackagePlugin
 			AllDepthCorrection = new Dictionary<double, double>();
 			// Manual correction applies a single value to every section in the same 767.55 to
 			// 726.65 grid as the fallback table.
-			var dp = 767.55d;
+			var section = 767.55d;
 
-			while (dp > 726.55)
+			while (section > 726.55)
 			{
-				AllDepthCorrection.Add(Math.Round(dp, 2), ManualCorrectionDepth);
-				dp -= 0.1;
+				AllDepthCorrection.Add(Math.Round(section, 2), ManualCorrectionDepth);
+				section -= 0.1;
 			}
 			SendNotify("I", "Korekce nastavena ručně na " + ManualCorrectionDepth + " m");
 			_properties.TimeCorrection = DateTime.Now;
@@ -1086,11 +1084,11 @@ namespace MapPackagePlugin
 		{
 			Logger.Debug("Started");
 			var onlyResult = e.IdentifyResults.FirstOrDefault();
-			var evenArgs = new PluginEvent(DepthCursorMsg);
+			var eventArgs = new PluginEvent(DepthCursorMsg);
 			if (onlyResult == null)
 			{
-				evenArgs.Data.Add("depth", null);
-				evenArgs.Data.Add("correction", null);
+				eventArgs.Data.Add("depth", null);
+				eventArgs.Data.Add("correction", null);
 			}
 			else
 			{
@@ -1104,15 +1102,15 @@ namespace MapPackagePlugin
 				if (depthPrecise == "Null")
 				{
 					CursorDepth = depth + " m - nezjištěno ";
-					evenArgs.Data.Add("depth", CursorDepth);
-					evenArgs.Data.Add("correction", null);
+					eventArgs.Data.Add("depth", CursorDepth);
+					eventArgs.Data.Add("correction", null);
 				}
 
 				else if (depth == "Null")
 				{
 					CursorDepth = "Nezjištěno - " + depthPrecise + " m";
-					evenArgs.Data.Add("depth", CursorDepth);
-					evenArgs.Data.Add("correction", null);
+					eventArgs.Data.Add("depth", CursorDepth);
+					eventArgs.Data.Add("correction", null);
 				}
 
 				else if (correctionField == null || (string) correctionField == "Null")
@@ -1124,8 +1122,8 @@ namespace MapPackagePlugin
 						CursorDepth = depth + " m - nezjištěno ";
 					}
 
-					evenArgs.Data.Add("depth", CursorDepth);
-					evenArgs.Data.Add("correction", null);
+					eventArgs.Data.Add("depth", CursorDepth);
+					eventArgs.Data.Add("correction", null);
 				}
 
 
@@ -1150,7 +1148,6 @@ namespace MapPackagePlugin
 							correction = row.Value;
 						}
 						oldKey = row;
-						continue;
 					}
 
 					CursorDepth = (Math.Round(double.Parse(depth) + correction, 2)) + " m" + " - " + (Math.Round(double.Parse(depthPrecise) + correction, 2) + " m");
@@ -1158,12 +1155,12 @@ namespace MapPackagePlugin
 					{
 						CursorDepth = depth + " m - nezjištěno ";
 					}
-					evenArgs.Data.Add("depth", CursorDepth);
-					evenArgs.Data.Add("correction", string.Format("{0} m ({1:dd.M. HH:mm})", correction, _properties.TimeCorrection));
+					eventArgs.Data.Add("depth", CursorDepth);
+					eventArgs.Data.Add("correction", string.Format("{0} m ({1:dd.M. HH:mm})", correction, _properties.TimeCorrection));
 				}
 			}
 
-			_eventManager.RaiseEvent(this, evenArgs);
+			_eventManager.RaiseEvent(this, eventArgs);
 			Logger.Debug("Ended");
 		}
 
@@ -1254,7 +1251,7 @@ namespace MapPackagePlugin
 		{
 			Logger.Debug("started");
 			var extentIdentify = e.IdentifyResults;
-			var unmeasuredSection = new List<double?>();
+			var sections = new List<double?>();
 
 			foreach (IdentifyResult extentIdenty in extentIdentify)
 			{
@@ -1282,15 +1279,15 @@ namespace MapPackagePlugin
 					// FirstOrDefault on a list of double? yields null when nothing is found. It
 					// yields 0 when 0 itself is present. In both cases the value is added, so a
 					// section of 0 can be listed more than once.
-					var addSec = unmeasuredSection.FirstOrDefault(s => s == double.Parse(item.Value as string));
+					var addSec = sections.FirstOrDefault(s => s == double.Parse(item.Value as string));
 
 					if (addSec == 0.0 || addSec == null)
 					{
-						unmeasuredSection.Add(double.Parse(item.Value as string));
+						sections.Add(double.Parse(item.Value as string));
 					}
 				}
 			}
-			UpdateBathymetry(unmeasuredSection);
+			UpdateBathymetry(sections);
 			Logger.Debug("ended");
 		}
 
@@ -1784,11 +1781,6 @@ namespace MapPackagePlugin
 			if (token == null) return;
 
 			_countResultQueryTaskSuccess = 0;
-			// Correction intervals are inclusive-exclusive pairs of consecutive keys. With keys
-			// 767.55, 767.45, 767.35 in that order, the clause for 767.45 is "wtwdis > 767.45 AND
-			// wtwdis < 767.55". On the first pass oldKey is still the default pair, so its upper
-			// bound is 0. The 0.1 widening keeps the edge sections of the visible extent inside
-			// the range.
 			_countResultQueryTaskFailed = 0;
 			_mapVisualizer.NtsGraphicsLayer.Graphics.Clear();
 			// Three layer queries start. CheckQueryTaskSuccessOrFailed waits for three results
@@ -1837,8 +1829,7 @@ namespace MapPackagePlugin
 			Logger.Debug("Started");
 
 			var resDictionaryNts = new ResourceDictionary();
-			var pathNts = new Uri("/MapPackagePlugin;component/Graphics/NtsInfoControl.xaml", UriKind.Relative);
-			resDictionaryNts.Source = pathNts;
+			resDictionaryNts.Source = new Uri("/MapPackagePlugin;component/Graphics/NtsInfoControl.xaml", UriKind.Relative);
 
 			_visualizerResourceDictionary = new ResourceDictionary();
 			_visualizerResourceDictionary.MergedDictionaries.Add(resDictionaryNts);
@@ -1887,8 +1878,7 @@ namespace MapPackagePlugin
 
 
 			var resDictionary = new ResourceDictionary();
-			var path = new Uri("/MapPackagePlugin;component/Graphics/ResourceDictionary.xaml", UriKind.Relative);
-			resDictionary.Source = path;
+			resDictionary.Source = new Uri("/MapPackagePlugin;component/Graphics/ResourceDictionary.xaml", UriKind.Relative);
 
 			// CreateInfoMapWindowNts replaces this dictionary later. The marker template is read
 			// here before that happens.
@@ -2018,11 +2008,11 @@ namespace MapPackagePlugin
 					//Poliline Layers
 					if (e.FeatureSet.GeometryType == GeometryType.Polyline)
 					{
-						var ntsPolylinGraphic = graphic.Geometry as Polyline;
+						var ntsPolyline = graphic.Geometry as Polyline;
 						var ntsGraphic = new Graphic {Geometry = new Polyline()};
 						// One graphic gets all paths; its attributes and symbol are set, and it is
 						// added to the layer, once after them.
-						foreach (var path in ntsPolylinGraphic.Paths)
+						foreach (var path in ntsPolyline.Paths)
 						{
 							var newPath = new PointCollection();
 							foreach (MapPoint point in path)
@@ -2034,50 +2024,48 @@ namespace MapPackagePlugin
 							(ntsGraphic.Geometry as Polyline).Paths.Add(newPath);
 						}
 
+						var source = graphic.Attributes.ContainsKey("LOC_NM") ? graphic.Attributes["LOC_NM"] as string : null;
+						var content = graphic.Attributes.ContainsKey("contents") ? graphic.Attributes["contents"] as string : null;
+						var vStart = graphic.Attributes.ContainsKey("validity_start") ? (DateTime?) graphic.Attributes["validity_start"] : null;
+						var vEnd = graphic.Attributes.ContainsKey("validity_end") ? (DateTime?) graphic.Attributes["validity_end"] : null;
+						var reason = graphic.Attributes.ContainsKey("reason") ? graphic.Attributes["reason"] as string : null;
+						var numNotice = graphic.Attributes.ContainsKey("number_notice") ? (short?) graphic.Attributes["number_notice"] : null;
+						var yearNotice = graphic.Attributes.ContainsKey("year_notice") ? (short?) graphic.Attributes["year_notice"] : null;
+						var group = graphic.Attributes.ContainsKey("id_skupina") && graphic.Attributes["id_skupina"] != null ? (int) graphic.Attributes["id_skupina"] : 0;
+
+						ntsGraphic.Attributes.Add("Vydání:", string.Format("{0}/{1}", yearNotice, numNotice));
+						if (source != null) ntsGraphic.Attributes.Add("Lokace:", source);
+						ntsGraphic.Attributes.Add("Platnost:", string.Format("{0:dd.MM. HH:mm} - {1:dd.MM. HH:mm}", vStart, vEnd));
+						ntsGraphic.Attributes.Add("Důvod:", reason);
+						ntsGraphic.Attributes.Add("Obsah:", content);
+						ntsGraphic.Attributes.Add("IdGroup", group);
+
+						Brush borderColor;
+
+						switch (group)
 						{
-							var source = graphic.Attributes.ContainsKey("LOC_NM") ? graphic.Attributes["LOC_NM"] as string : null;
-							var content = graphic.Attributes.ContainsKey("contents") ? graphic.Attributes["contents"] as string : null;
-							var vStart = graphic.Attributes.ContainsKey("validity_start") ? (DateTime?) graphic.Attributes["validity_start"] : null;
-							var vEnd = graphic.Attributes.ContainsKey("validity_end") ? (DateTime?) graphic.Attributes["validity_end"] : null;
-							var reason = graphic.Attributes.ContainsKey("reason") ? graphic.Attributes["reason"] as string : null;
-							var numNotice = graphic.Attributes.ContainsKey("number_notice") ? (short?) graphic.Attributes["number_notice"] : null;
-							var yearNotice = graphic.Attributes.ContainsKey("year_notice") ? (short?) graphic.Attributes["year_notice"] : null;
-							var group = graphic.Attributes.ContainsKey("id_skupina") && graphic.Attributes["id_skupina"] != null ? (int) graphic.Attributes["id_skupina"] : 0;
+							case 1:
+							case 4:
+								borderColor = Brushes.Orange;
+								break;
 
-							ntsGraphic.Attributes.Add("Vydání:", string.Format("{0}/{1}", yearNotice, numNotice));
-							if (source != null) ntsGraphic.Attributes.Add("Lokace:", source);
-							ntsGraphic.Attributes.Add("Platnost:", string.Format("{0:dd.MM. HH:mm} - {1:dd.MM. HH:mm}", vStart, vEnd));
-							ntsGraphic.Attributes.Add("Důvod:", reason);
-							ntsGraphic.Attributes.Add("Obsah:", content);
-							ntsGraphic.Attributes.Add("IdGroup", group);
+							case 2:
+							case 3:
+								borderColor = Brushes.OrangeRed;
+								break;
 
-							Brush borderColor;
-
-							switch (@group)
-							{
-								case 1:
-								case 4:
-									borderColor = Brushes.Orange;
-									break;
-
-								case 2:
-								case 3:
-									borderColor = Brushes.OrangeRed;
-									break;
-
-								default:
-									borderColor = Brushes.White;
-									break;
-							}
-
-							ntsGraphic.Symbol = new SimpleLineSymbol()
-							{
-								Color = borderColor,
-								Width = 2
-							};
-
-							_mapVisualizer.NtsGraphicsLayer.Graphics.Add(ntsGraphic);
+							default:
+								borderColor = Brushes.White;
+								break;
 						}
+
+						ntsGraphic.Symbol = new SimpleLineSymbol()
+						{
+							Color = borderColor,
+							Width = 2
+						};
+
+						_mapVisualizer.NtsGraphicsLayer.Graphics.Add(ntsGraphic);
 					}
 				}
 			}
