@@ -36,27 +36,27 @@ namespace MapPackagePlugin.MenuItems.Bathymetry
         {
             var panel = new StackPanel { Orientation = System.Windows.Controls.Orientation.Horizontal };
 
-            var dp1 = new StackPanel {Orientation = System.Windows.Controls.Orientation.Vertical};
-            dp1.Children.Add(new TextBlock { Text = "Ponor [m]: ", Margin = new Thickness(5, 2, 5, 2), FontWeight = System.Windows.FontWeights.Bold});
+            var divePanel = new StackPanel {Orientation = System.Windows.Controls.Orientation.Vertical};
+            divePanel.Children.Add(new TextBlock { Text = "Ponor [m]: ", Margin = new Thickness(5, 2, 5, 2), FontWeight = System.Windows.FontWeights.Bold});
             // Draught cannot go below zero; each 0.01 step is one centimetre.
             Dive = new RadNumericUpDown { Minimum = 0, ToolTip = "Ponor lodi v metrech", SmallChange = 0.01, Margin = new Thickness(5, 5, 5, 5) };
-            dp1.Children.Add(Dive);
-            panel.Children.Add(dp1);
+            divePanel.Children.Add(Dive);
+            panel.Children.Add(divePanel);
 
-            var dp2 = new StackPanel {Orientation =  System.Windows.Controls.Orientation.Vertical};
-            dp2.Children.Add(new TextBlock { Text = "Marže [m]: ", Margin = new Thickness(5, 2, 5, 2), FontWeight = System.Windows.FontWeights.Bold });
+            var marginPanel = new StackPanel {Orientation =  System.Windows.Controls.Orientation.Vertical};
+            marginPanel.Children.Add(new TextBlock { Text = "Marže [m]: ", Margin = new Thickness(5, 2, 5, 2), FontWeight = System.Windows.FontWeights.Bold });
             // Inside the initializer, Margin is the numeric box's own layout thickness. Outside
             // it, Margin is this class's ship-margin control.
             Margin = new RadNumericUpDown { Minimum = 0, ToolTip = "Marže lodi v metrech", SmallChange = 0.01, Margin = new Thickness(5, 5, 5, 5) };
-            dp2.Children.Add(Margin);
-            panel.Children.Add(dp2);
+            marginPanel.Children.Add(Margin);
+            panel.Children.Add(marginPanel);
 
-            var dp3 = new StackPanel {Orientation =  System.Windows.Controls.Orientation.Vertical};
-            dp3.Children.Add(new TextBlock { Text = "Korekce hloubky [m]: ", Margin = new Thickness(5, 2, 5, 2), FontWeight = System.Windows.FontWeights.Bold });
+            var correctionPanel = new StackPanel {Orientation =  System.Windows.Controls.Orientation.Vertical};
+            correctionPanel.Children.Add(new TextBlock { Text = "Korekce hloubky [m]: ", Margin = new Thickness(5, 2, 5, 2), FontWeight = System.Windows.FontWeights.Bold });
             // No Minimum is set, so the correction may be negative, e.g. -0.25 m to lower the
             // water level by 25 cm.
             DepthCorrection = new RadNumericUpDown { ToolTip = "Hodnota korekce vodní hladiny", SmallChange = 0.01, Margin = new Thickness(5, 5, 5, 5) };                       
-            dp3.Children.Add(DepthCorrection);
+            correctionPanel.Children.Add(DepthCorrection);
 
             UseCorrection = new RadRibbonButton {Size = ButtonSize.Large, Text = "Nastavit korekci", LargeImage = new BitmapImage(new System.Uri("/MapPackagePlugin;component/Images/water_level.png", System.UriKind.Relative))};
             UseClassRendererCheckBox = new CheckBox {Content = "Zbarvení hloubnic", ToolTip = "Zobrazí hloubnice rozlišené barevně podle hloubky"};
