@@ -37,10 +37,12 @@ record WaterLevelCorrections(List<(string Waterway, decimal Section, decimal Cor
         .ToList());
 
     /// <summary>
-    /// The waterway's rows whose section lies within [start, end].
+    /// The waterway's rows whose section lies within [start, end], from the highest section
+    /// down, the order in which the plug-in pairs each row with the one before it.
     /// </summary>
     public List<(decimal Section, decimal Correction)> Find(string waterway, decimal start, decimal end) => Rows
         .Where(r => r.Waterway == waterway && r.Section >= start && r.Section <= end)
+        .OrderByDescending(r => r.Section)
         .Select(r => (r.Section, r.Correction))
         .ToList();
 }
