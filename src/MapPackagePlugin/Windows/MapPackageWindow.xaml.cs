@@ -229,13 +229,6 @@ namespace MapPackagePlugin.Windows
 
             this.DataContext = this;
 
-            // Each run replaces its worker with a new one, so the handlers it adds with += run
-            // once.
-            this._workerAddFiles = new BackgroundWorker();
-            this._workerRemoveFiles = new BackgroundWorker();
-            this._workerConvert = new BackgroundWorker();
-            this._workerLoaded = new BackgroundWorker();
-
             this.Loaded += this.MapPackageWindow_Loaded;
             
             Logger.Info("inicialized MapPackageWindow");
